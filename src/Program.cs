@@ -16,6 +16,7 @@ builder.Services.AddSwaggerGen();
 builder.Services.AddCors();
 
 var app = builder.Build();
+new AppDbContext().Database.EnsureCreated();
 
 if (app.Environment.IsDevelopment())
 {

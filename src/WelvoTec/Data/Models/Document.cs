@@ -1,0 +1,7 @@
+namespace WelvoTec.Data.Models
+{
+    public class Document
+    {
+        public int Id { get; set; }
+    }
+}
