@@ -28,7 +28,7 @@ namespace WelvoTec.Tests
         public async Task NewsListIsNewestFirst()
         {
             var s = Seed(new News { PrintDate = new DateTime(2001, 1, 1) }, new News { PrintDate = new DateTime(2002, 1, 1) });
-            var ids = (await client.GetFromJsonAsync<News[]>("/news")).Select(x => x.Id).ToList();
+            var ids = (await client.GetFromJsonAsync<News[]>("/news")).Select(x => x.Id);
             Assert.Equal(new[] { s[1].Id, s[0].Id }, ids.Intersect(new[] { s[0].Id, s[1].Id }));
         }
 
@@ -48,7 +48,7 @@ namespace WelvoTec.Tests
             client.DefaultRequestHeaders.Add("Origin", "http://elsewhere.test");
             var response = await client.GetAsync("/jobs");
             Assert.Equal("*", response.Headers.GetValues("Access-Control-Allow-Origin").Single());
-            var ids = (await response.Content.ReadFromJsonAsync<Job[]>()).Select(x => x.Id).ToList();
+            var ids = (await response.Content.ReadFromJsonAsync<Job[]>()).Select(x => x.Id);
             Assert.Equal(new[] { s[1].Id, s[0].Id }, ids.Intersect(new[] { s[0].Id, s[1].Id }));
         }
 
