@@ -26,38 +26,38 @@ if (app.Environment.IsDevelopment())
 
 app.MapGet("/news", () =>
 {
-    AppDbContext db = new AppDbContext();
+    using AppDbContext db = new AppDbContext();
     // Sorted by PrintDate descending so the newest article comes first; the whole table is loaded
     // with no paging.
     var news = db.News.OrderByDescending(x => x.PrintDate).ToList<News>();
     return news.ToArray();
 }).WithOpenApi();
 
-app.MapGet("/news/{id}", (HttpRequest request) =>
+app.MapGet("/news/{id:int}", (HttpRequest request) =>
 {
     // Convert.ToInt32 throws FormatException on a non-numeric id, and OverflowException when the
     // id is outside the int range.
     var id = Convert.ToInt32(request.RouteValues["id"].ToString());
-    AppDbContext db = new AppDbContext();
+    using AppDbContext db = new AppDbContext();
     // Find looks up by primary key and returns null when no row matches.
     var news = db.News.Find(id);
-    return news;
+    return news is null ? Results.NotFound() : Results.Ok(news);
 });
 
 app.MapGet("/jobs", () =>
 {
-    AppDbContext db = new();
+    using AppDbContext db = new();
     // Sorted by Posted descending so the newest posting comes first.
     var jobList = db.Job.OrderByDescending(x => x.Posted).ToList();
     return jobList.ToArray();
 }).WithOpenApi();
 
-app.MapGet("/jobs/{id}", (HttpRequest request) =>
+app.MapGet("/jobs/{id:int}", (HttpRequest request) =>
 {
     var id = Convert.ToInt32(request.RouteValues["id"].ToString());
-    AppDbContext db = new AppDbContext();
+    using AppDbContext db = new AppDbContext();
     var job = db.Job.Find(id);
-    return job;
+    return job is null ? Results.NotFound() : Results.Ok(job);
 });
 
 

@@ -33,12 +33,12 @@ namespace WelvoTec.Tests
         }
 
         [Fact]
-        public async Task NewsByIdFindsKnownNullsUnknownFailsNonNumeric()
+        public async Task NewsByIdFindsKnownAnswers404Otherwise()
         {
             var s = Seed(new News { PrintDate = new DateTime(2003, 4, 5) });
             Assert.Equal(s[0].PrintDate, (await client.GetFromJsonAsync<News>($"/news/{s[0].Id}")).PrintDate);
-            Assert.Equal("null", await client.GetStringAsync("/news/0"));
-            Assert.Equal(500, (int)(await client.GetAsync("/news/abc")).StatusCode);
+            Assert.Equal(404, (int)(await client.GetAsync("/news/0")).StatusCode);
+            Assert.Equal(404, (int)(await client.GetAsync("/news/abc")).StatusCode);
         }
 
         [Fact]
